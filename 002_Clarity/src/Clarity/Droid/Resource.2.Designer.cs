@@ -1,0 +1,21 @@
+#pragma warning disable 1591
+
+namespace Clarity.Droid
+{
+	public partial class Resource
+	{
+		
+		public partial class Color
+		{
+			
+			static Color()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color()
+			{
+			}
+		}
+	}
+}
