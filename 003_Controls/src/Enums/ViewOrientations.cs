@@ -1,0 +1,8 @@
+namespace Controls.Enums
+{
+    public enum ViewOrientations
+    {
+        Portrait,
+        Landscape
+    }
+}
