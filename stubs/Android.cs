@@ -1,9 +1,200 @@
 // Stand-in for Android itself (Mono.Android): a small device that runs in this process. There is no
-// Android workload or device on these machines; only the members the project calls are here.
+// Android workload or device on these machines; only the members the project calls are here, plus the
+// device settings the host or a test sets (SDK level and release, external storage, installed
+// activities) and what the device did for the host to read (started intents, scanned paths).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.Content;
+using Android.Content.PM;
+using Android.Runtime;
+using SkiaSharp;
+
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer
+    }
+}
+
 namespace Android.Content
 {
     public class Context
     {
+        static readonly PackageManager packageManager = new PackageManager();
+
+        /// <summary>The app's package name, which the host reads from the app's manifest.</summary>
+        public static string AppPackageName { get; set; }
+
+        /// <summary>Every intent an activity was started with, oldest first.</summary>
+        public static List<Intent> StartedIntents { get; } = new List<Intent>();
+
+        public string PackageName => AppPackageName;
+
+        public PackageManager PackageManager => packageManager;
+
+        /// <summary>
+        /// Hands the intent to the first installed activity that matches it (only in
+        /// <see cref="Intent.Package"/> when that is set).
+        /// </summary>
+        public virtual void StartActivity(Intent intent)
+        {
+            if (!packageManager.InstalledActivities.Any(activity => activity.Matches(intent)))
+            {
+                throw new ActivityNotFoundException($"No Activity found to handle {intent}");
+            }
+
+            StartedIntents.Add(intent);
+        }
+    }
+
+    public class Intent
+    {
+        public const string ActionView = "android.intent.action.VIEW";
+
+        public Intent(string action, Android.Net.Uri uri)
+        {
+            Action = action;
+            Data = uri;
+        }
+
+        public string Action { get; set; }
+
+        public Android.Net.Uri Data { get; }
+
+        public string Package { get; private set; }
+
+        public ActivityFlags Flags { get; private set; }
+
+        public Intent SetPackage(string packageName)
+        {
+            Package = packageName;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public override string ToString() => $"Intent {{ act={Action} dat={Data} pkg={Package} }}";
+    }
+
+    [Flags]
+    public enum ActivityFlags
+    {
+        NewTask = 0x10000000
+    }
+
+    public class ActivityNotFoundException : Exception
+    {
+        public ActivityNotFoundException(string message) : base(message)
+        {
+        }
+    }
+}
+
+namespace Android.Content.PM
+{
+    public enum PackageInfoFlags
+    {
+        MatchDefaultOnly = 0x10000
+    }
+
+    public class PackageManager
+    {
+        /// <summary>The activities installed on the device.</summary>
+        public List<ResolveInfo> InstalledActivities { get; } = new List<ResolveInfo>();
+
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) =>
+            InstalledActivities.Where(activity => activity.Matches(intent)).ToList();
+
+        /// <summary>Added in Android 13: older devices have no such method.</summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, ResolveInfoFlags flags) =>
+            Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Tiramisu
+                ? throw new MissingMethodException(nameof(PackageManager), nameof(QueryIntentActivities))
+                : QueryIntentActivities(intent, (PackageInfoFlags)flags.Value);
+
+        public sealed class ResolveInfoFlags
+        {
+            ResolveInfoFlags(long value) => Value = value;
+
+            public long Value { get; }
+
+            public static ResolveInfoFlags Of(long value) => new ResolveInfoFlags(value);
+        }
+    }
+
+    /// <summary>An installed activity: the action it handles, the data it takes and its package.</summary>
+    public class ResolveInfo
+    {
+        public string Action { get; set; }
+
+        /// <summary>The URI scheme (such as https) or the file extension (such as .pdf) it opens.</summary>
+        public string Data { get; set; }
+
+        public string Package { get; set; }
+
+        internal bool Matches(Intent intent) =>
+            Action == intent.Action
+            && (intent.Package == null || intent.Package == Package)
+            && (intent.Data == null || Data == intent.Data.Scheme || Data == System.IO.Path.GetExtension(intent.Data.Path));
+    }
+}
+
+namespace Android.App
+{
+    public class Application : Context
+    {
+        public Application(IntPtr javaReference, JniHandleOwnership transfer)
+        {
+            Context = this;
+        }
+
+        public static Context Context { get; private set; }
+
+        public virtual void OnCreate()
+        {
+        }
+    }
+}
+
+namespace Android.Net
+{
+    public sealed class Uri
+    {
+        readonly string uriString;
+
+        Uri(string uriString) => this.uriString = uriString;
+
+        public string Scheme => new System.Uri(uriString).Scheme;
+
+        public string Path => new System.Uri(uriString).AbsolutePath;
+
+        public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public static Uri FromFile(Java.IO.File file) => new Uri("file://" + file.AbsolutePath);
+
+        public override string ToString() => uriString;
+    }
+}
+
+namespace Java.IO
+{
+    public class File
+    {
+        public File(string path) => AbsolutePath = System.IO.Path.GetFullPath(path);
+
+        public string AbsolutePath { get; }
     }
 }
 
@@ -11,5 +202,101 @@ namespace Android.OS
 {
     public sealed class Bundle
     {
+    }
+
+    public enum BuildVersionCodes
+    {
+        Q = 29,
+        S = 31,
+        Tiramisu = 33
+    }
+
+    public static class Build
+    {
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Tiramisu;
+
+            public static string Release { get; set; } = "13";
+        }
+    }
+
+    public static class Environment
+    {
+        public const string DirectoryDocuments = "Documents";
+
+        /// <summary>The folder that stands for the device's external storage.</summary>
+        public static Java.IO.File ExternalStorageDirectory { get; set; } = new Java.IO.File(Path.Combine(Path.GetTempPath(), "android-storage"));
+
+        public static bool IsExternalStorageEmulated { get; set; } = true;
+
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type) =>
+            ExternalStorageDirectory == null ? null : new Java.IO.File(Path.Combine(ExternalStorageDirectory.AbsolutePath, type));
+    }
+}
+
+namespace Android.Media
+{
+    public static class MediaScannerConnection
+    {
+        /// <summary>Every path the media scanner was asked to index.</summary>
+        public static List<string> ScannedPaths { get; } = new List<string>();
+
+        public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback)
+        {
+            foreach (var path in paths)
+            {
+                ScannedPaths.Add(path);
+                callback?.OnScanCompleted(path, Android.Net.Uri.FromFile(new Java.IO.File(path)));
+            }
+        }
+
+        public interface IOnScanCompletedListener
+        {
+            void OnScanCompleted(string path, Android.Net.Uri uri);
+        }
+    }
+}
+
+namespace Android.Graphics
+{
+    /// <summary>A bitmap held by SkiaSharp.</summary>
+    public sealed class Bitmap
+    {
+        SKBitmap bitmap;
+
+        internal Bitmap(SKBitmap bitmap) => this.bitmap = bitmap;
+
+        public int Width => bitmap.Width;
+
+        public int Height => bitmap.Height;
+
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
+            dstWidth <= 0 || dstHeight <= 0
+                ? throw new ArgumentException("width and height must be > 0")
+                : new Bitmap(src.bitmap.Resize(new SKImageInfo(dstWidth, dstHeight), new SKSamplingOptions(filter ? SKFilterMode.Linear : SKFilterMode.Nearest)));
+
+        public bool Compress(CompressFormat format, int quality, Stream stream) => bitmap.Encode(stream, SKEncodedImageFormat.Png, quality);
+
+        public void Recycle()
+        {
+            bitmap.Dispose();
+            bitmap = null;
+        }
+
+        public enum CompressFormat
+        {
+            Png
+        }
+    }
+
+    public static class BitmapFactory
+    {
+        /// <summary>Null when the bytes are no image.</summary>
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            using var codec = SKCodec.Create(new MemoryStream(data, offset, length));
+            return codec == null ? null : new Bitmap(SKBitmap.Decode(codec));
+        }
     }
 }

@@ -39,7 +39,7 @@ namespace Base.Droid.Services
                     throw new ArgumentNullException(nameof(_packageName));
                 }
 
-                url = $"https://play.google.com/store/apps/details?id={_packageName}";
+                url = $"{_storeUrl}/store/apps/details?id={_packageName}";
 
                 using var client = new HttpClient();
                 client.DefaultRequestHeaders.Clear();
@@ -118,7 +118,7 @@ namespace Base.Droid.Services
             {
                 // If this fallback start also fails, the exception escapes the method, since it is
                 // thrown inside a catch block.
-                uriString = $"https://play.google.com/store/apps/details?id={_packageName}";
+                uriString = $"{_storeUrl}/store/apps/details?id={_packageName}";
 
                 Android.Content.Intent intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(uriString));
                 intent.AddFlags(Android.Content.ActivityFlags.NewTask);
@@ -181,5 +181,8 @@ namespace Base.Droid.Services
         }
 
         private readonly string _packageName = Android.App.Application.Context.PackageName;
+
+        // The store's address: the STORE_URL setting, else the public store.
+        private readonly string _storeUrl = Environment.GetEnvironmentVariable("STORE_URL") ?? "https://play.google.com";
     }
 }

@@ -1,0 +1,7 @@
+namespace Clarity.Services.Abstractions
+{
+    public interface IImageResizerService
+    {
+        byte[] ResizeImage(byte[] originalData, int expectedWidth, int expectedHeight);
+    }
+}

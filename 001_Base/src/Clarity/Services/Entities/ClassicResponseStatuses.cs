@@ -1,0 +1,8 @@
+namespace Clarity.Services.Entities
+{
+    public enum ClassicResponseStatuses
+    {
+        Successful,
+        Exception
+    }
+}
