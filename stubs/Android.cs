@@ -6,8 +6,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.OS;
 using Android.Runtime;
 using SkiaSharp;
 
@@ -17,6 +20,14 @@ namespace Android.Runtime
     {
         DoNotTransfer
     }
+
+    public static class ResourceIdManager
+    {
+        /// <summary>The app's resource ids are final here: there are no library resources to renumber.</summary>
+        public static void UpdateIdValues()
+        {
+        }
+    }
 }
 
 namespace Android.Content
@@ -24,6 +35,8 @@ namespace Android.Content
     public class Context
     {
         static readonly PackageManager packageManager = new PackageManager();
+
+        internal static readonly Dictionary<Type, Activity> RunningSingleTaskActivities = new Dictionary<Type, Activity>();
 
         /// <summary>The app's package name, which the host reads from the app's manifest.</summary>
         public static string AppPackageName { get; set; }
@@ -36,11 +49,31 @@ namespace Android.Content
         public PackageManager PackageManager => packageManager;
 
         /// <summary>
-        /// Hands the intent to the first installed activity that matches it (only in
+        /// Creates the intent's activity class and calls its OnCreate, reusing a running SingleTask
+        /// one; an implicit intent goes to the first installed activity that matches it (only in
         /// <see cref="Intent.Package"/> when that is set).
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
+            if (intent.Component != null)
+            {
+                StartedIntents.Add(intent);
+                var singleTask = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleTask;
+                if (singleTask && RunningSingleTaskActivities.ContainsKey(intent.Component))
+                {
+                    return;
+                }
+
+                var activity = (Activity)Activator.CreateInstance(intent.Component);
+                if (singleTask)
+                {
+                    RunningSingleTaskActivities[intent.Component] = activity;
+                }
+
+                activity.Create();
+                return;
+            }
+
             if (!packageManager.InstalledActivities.Any(activity => activity.Matches(intent)))
             {
                 throw new ActivityNotFoundException($"No Activity found to handle {intent}");
@@ -54,11 +87,18 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
 
+        readonly Dictionary<string, string> extras = new Dictionary<string, string>();
+
         public Intent(string action, Android.Net.Uri uri)
         {
             Action = action;
             Data = uri;
         }
+
+        public Intent(Context packageContext, Type type) => Component = type;
+
+        /// <summary>The activity class of an explicit intent.</summary>
+        public Type Component { get; }
 
         public string Action { get; set; }
 
@@ -86,6 +126,14 @@ namespace Android.Content
             return this;
         }
 
+        public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public string GetStringExtra(string name) => extras.GetValueOrDefault(name);
+
         public override string ToString() => $"Intent {{ act={Action} dat={Data} pkg={Package} }}";
     }
 
@@ -108,6 +156,25 @@ namespace Android.Content.PM
     public enum PackageInfoFlags
     {
         MatchDefaultOnly = 0x10000
+    }
+
+    [Flags]
+    public enum ConfigChanges
+    {
+        Keyboard = 0x10,
+        KeyboardHidden = 0x20,
+        Orientation = 0x80,
+        ScreenLayout = 0x100,
+        UiMode = 0x200,
+        ScreenSize = 0x400,
+        SmallestScreenSize = 0x800
+    }
+
+    public enum LaunchMode
+    {
+        Multiple,
+        SingleTop,
+        SingleTask
     }
 
     public class PackageManager
@@ -155,9 +222,11 @@ namespace Android.App
 {
     public class Application : Context
     {
+        /// <summary>A new application is a new process: no activity of the old one is running.</summary>
         public Application(IntPtr javaReference, JniHandleOwnership transfer)
         {
             Context = this;
+            RunningSingleTaskActivities.Clear();
         }
 
         public static Context Context { get; private set; }
@@ -165,6 +234,46 @@ namespace Android.App
         public virtual void OnCreate()
         {
         }
+    }
+
+    public class Activity : Context
+    {
+        internal void Create() => OnCreate(null);
+
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Icon { get; set; }
+
+        public bool MainLauncher { get; set; }
+
+        public bool Exported { get; set; }
+
+        public ConfigChanges ConfigurationChanges { get; set; }
+
+        public LaunchMode LaunchMode { get; set; }
+
+        public string Theme { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) => Actions = actions;
+
+        public string[] Actions { get; }
+
+        public string[] Categories { get; set; }
     }
 }
 

@@ -80,3 +80,16 @@ namespace Xamarin.Forms
         }
     }
 }
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public class FormsAppCompatActivity : global::Android.App.Activity
+    {
+        public static int TabLayoutResource { get; set; }
+
+        public static int ToolbarResource { get; set; }
+
+        /// <summary>Makes the application current; its pages are not drawn headless.</summary>
+        protected void LoadApplication(Application application) => Application.Current = application;
+    }
+}

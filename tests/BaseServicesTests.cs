@@ -5,12 +5,11 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
-using Base.Droid;
 using Clarity.Services.Abstractions;
 using Clarity.Services.DependencyServices;
 using Clarity.Services.DependencyServices.AppStoreService;
 using Clarity.Services.Entities;
+using ClarityExample;
 using SkiaSharp;
 using Stubs;
 using Xamarin.Forms;
@@ -32,11 +31,9 @@ namespace Tests
         public BaseServicesTests()
         {
             System.Environment.SetEnvironmentVariable("STORE_URL", Store.Url);
-            Forms.Init(new Context(), null);
-            Context.AppPackageName = PackageName;
             Android.OS.Environment.ExternalStorageDirectory = new Java.IO.File(storage);
             SetAndroid(BuildVersionCodes.Tiramisu, "13");
-            new BaseMainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
+            ClarityHost.Start();
             Android.App.Application.Context.PackageManager.InstalledActivities.Clear();
             Context.StartedIntents.Clear();
         }

@@ -2,10 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
-using Android.Widget;
 using Clarity;
-using Helpers;
 using Xamarin.Forms.Platform.Android;
 
 namespace Clarity.Droid

@@ -1,0 +1,7 @@
+namespace Clarity.AppBrands
+{
+    public enum AppBrandTypes
+    {
+        Employee
+    }
+}
