@@ -380,9 +380,11 @@ namespace Android.Graphics
 
         public int Height => bitmap.Height;
 
+        /// <summary>As on a device, the source itself comes back when it already has the size.</summary>
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
             dstWidth <= 0 || dstHeight <= 0
                 ? throw new ArgumentException("width and height must be > 0")
+                : dstWidth == src.Width && dstHeight == src.Height ? src
                 : new Bitmap(src.bitmap.Resize(new SKImageInfo(dstWidth, dstHeight), new SKSamplingOptions(filter ? SKFilterMode.Linear : SKFilterMode.Nearest)));
 
         public bool Compress(CompressFormat format, int quality, Stream stream) => bitmap.Encode(stream, SKEncodedImageFormat.Png, quality);

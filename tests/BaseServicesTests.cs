@@ -175,6 +175,7 @@ namespace Tests
         [Theory]
         [InlineData(3000, 4000, 600, 800)]
         [InlineData(4000, 2000, 800, 400)]
+        [InlineData(800, 600, 800, 600)]
         public void ImagesAreScaledToFitKeepingTheirAspect(int width, int height, int expectedWidth, int expectedHeight)
         {
             var resized = DependencyService.Get<IImageResizerService>().ResizeImage(Png(width, height), 800, 800);

@@ -58,8 +58,12 @@ namespace Base.Droid.Services
                     throw new ArgumentNullException(nameof(resizedImage));
                 }
 
-                // Recycled as soon as the scaled copy exists to free native bitmap memory early.
-                originalImage.Recycle();
+                // Recycled as soon as the scaled copy exists to free native bitmap memory early;
+                // an image already at the size comes back as itself and is kept for compressing.
+                if (resizedImage != originalImage)
+                {
+                    originalImage.Recycle();
+                }
 
                 using MemoryStream memoryStream = new();
                 // PNG ignores the quality value; the output is lossless.
