@@ -25,8 +25,8 @@ namespace Clarity.Droid
             AppBrandsService.Instance.Initialize(AppBrandTypes.Employee);
         }
 
-        public MainApplication(IntPtr handle, JniHandleOwnership transer)
-          : base(handle, transer)
+        public MainApplication(IntPtr handle, JniHandleOwnership transfer)
+          : base(handle, transfer)
         {
         }
 
@@ -51,8 +51,8 @@ namespace Clarity.Droid
 
         static async Task TryToOpenPendingShiftsAsync()
         {
-            IEmployeeTransactionalShell? s = await WaitForEmployeeAppToOpenAsync();
-            if (s != null) await s.GoToPendingShiftsAsync();
+            IEmployeeTransactionalShell? shell = await WaitForEmployeeAppToOpenAsync();
+            if (shell != null) await shell.GoToPendingShiftsAsync();
         }
 
         static async Task TryToOpenPendingShiftDetailsAsync(Intent intent)
@@ -60,8 +60,8 @@ namespace Clarity.Droid
             (bool success, ShiftV2? shift) = GetShiftPendingDetailsCachedData(intent);
             if (!success) return;
 
-            IEmployeeTransactionalShell? s = await WaitForEmployeeAppToOpenAsync();
-            if (s != null) await s.GoToPendingShiftDetailsAsync(shift!);
+            IEmployeeTransactionalShell? shell = await WaitForEmployeeAppToOpenAsync();
+            if (shell != null) await shell.GoToPendingShiftDetailsAsync(shift!);
         }
 
         /// <summary>
@@ -70,10 +70,7 @@ namespace Clarity.Droid
         /// </summary>
         static async Task<IEmployeeTransactionalShell> WaitForEmployeeAppToOpenAsync()
         {
-            IEmployeeTransactionalShell? s = await NavigationService.Instance.CheckIfShellSetAsync<EmployeeShell>(5000);
-            if (s != null) return s;
-
-            return null!;
+            return await NavigationService.Instance.CheckIfShellSetAsync<EmployeeShell>(5000);
         }
 
         /// <summary>
@@ -82,14 +79,14 @@ namespace Clarity.Droid
         /// </summary>
         internal static (bool, ShiftV2?) GetShiftPendingDetailsCachedData(Intent intent)
         {
-            string? jsonProjected = intent.GetStringExtra("PendingShiftsWidget.Shift");
-            if (jsonProjected is null) return (false, null);
+            string? shiftJson = intent.GetStringExtra("PendingShiftsWidget.Shift");
+            if (shiftJson is null) return (false, null);
 
-            ShiftV2? projected = default;
-            try { projected = JsonConvert.DeserializeObject<ShiftV2>(jsonProjected); }
-            catch { projected = null; }
+            ShiftV2? shift = default;
+            try { shift = JsonConvert.DeserializeObject<ShiftV2>(shiftJson); }
+            catch { shift = null; }
 
-            if (projected is not null) return (true, projected);
+            if (shift is not null) return (true, shift);
 
             return (false, null);
         }
