@@ -11,7 +11,7 @@ namespace Clarity.Droid
     /// SingleTask reuses the running activity, and the listed configuration changes are handled
     /// without recreating it.
     /// </summary>
-    [Android.App.ActivityAttribute(Icon = "@drawable/AppIcon", MainLauncher = false, Exported = true, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Keyboard | ConfigChanges.KeyboardHidden, LaunchMode = Android.Content.PM.LaunchMode.SingleTask, Theme = "@style/MyTheme")]
+    [Activity(Icon = "@drawable/AppIcon", MainLauncher = false, Exported = true, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Keyboard | ConfigChanges.KeyboardHidden, LaunchMode = LaunchMode.SingleTask, Theme = "@style/MyTheme")]
     [IntentFilter(new[] { "ACTION_XE_APP_ACTION" }, Categories = new[] { "android.intent.category.DEFAULT" })]
     public class MainActivity : Base.Droid.BaseMainActivity
     {
