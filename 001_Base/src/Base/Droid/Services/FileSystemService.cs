@@ -81,10 +81,10 @@ namespace Base.Droid.Services
                 filename = TryOpenFile(filename) ?? filename;
                 var fileToSave = Path.Combine(rootFilePath, filename);
 
-                var fInfo = new FileInfo(fileToSave);
+                var fileInfo = new FileInfo(fileToSave);
                 // Create truncates any existing file, so without a postfix an existing file is
                 // overwritten.
-                await using (FileStream outputStream = fInfo.Open(FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
+                await using (FileStream outputStream = fileInfo.Open(FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                 {
                     await outputStream.WriteAsync(data);
                     outputStream.Close();
@@ -272,30 +272,30 @@ namespace Base.Droid.Services
         /// </summary>
         private static string GetRootPath()
         {
-            string downloadsPath;
+            string rootFilePath;
 
             switch (Build.VERSION.SdkInt)
             {
                 case >= BuildVersionCodes.Q
                 and < BuildVersionCodes.Tiramisu:
-                    downloadsPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments)?.AbsolutePath;
+                    rootFilePath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments)?.AbsolutePath;
 
                     break;
 
                 case >= BuildVersionCodes.Tiramisu:
-                    downloadsPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments)?.AbsolutePath;
+                    rootFilePath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments)?.AbsolutePath;
 
                     break;
 
                 default:
-                    downloadsPath = Android.OS.Environment.IsExternalStorageEmulated && Android.OS.Environment.DirectoryDocuments != null && Android.OS.Environment.ExternalStorageDirectory != null
+                    rootFilePath = Android.OS.Environment.IsExternalStorageEmulated && Android.OS.Environment.DirectoryDocuments != null && Android.OS.Environment.ExternalStorageDirectory != null
                         ? Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, Android.OS.Environment.DirectoryDocuments)
                         : System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
                     break;
             }
 
-            return downloadsPath;
+            return rootFilePath;
         }
     }
 }
