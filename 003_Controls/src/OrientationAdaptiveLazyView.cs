@@ -14,14 +14,14 @@ namespace Controls
         /// <summary>
         /// <see cref="ViewOrientation"/> property 
         /// </summary>
-        public static readonly BindableProperty ViewOrientationProperty = Abstractions.OrientationAdaptiveElement.OrientationAdaptiveElement.ViewOrientationProperty;
+        public static readonly BindableProperty ViewOrientationProperty = OrientationAdaptiveElement.ViewOrientationProperty;
 
         /// <summary>
         /// Gets or sets the view orientation
         /// </summary>
-        public Enums.ViewOrientations ViewOrientation
+        public ViewOrientations ViewOrientation
         {
-            get => (Enums.ViewOrientations)GetValue(ViewOrientationProperty);
+            get => (ViewOrientations)GetValue(ViewOrientationProperty);
             set
             {
                 if (ViewOrientation == value) return;
